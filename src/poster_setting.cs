@@ -226,6 +226,17 @@ public class poster_setting : MonoBehaviour
 		}
 	}
 
+	//緯度・経度ホイールの変更 (値は Year)
+	public void changeDateScroller_Lat(){
+		inLat = plate_cover.targetLatCheck (DateScroller_Lat.Date.Year);
+		manualSet ();
+	}
+
+	public void changeDateScroller_Long(){
+		inLon = DateScroller_Long.Date.Year;
+		manualSet ();
+	}
+
 
     public void OnFocusingBoxChanged(ListBox prevFocusingBox, ListBox curFocusingBox) {
         Debug.Log("  scroll focus " + ((CSL_ListItem)curFocusingBox).Content.ToString());
