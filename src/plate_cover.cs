@@ -473,19 +473,19 @@ public class plate_cover : MonoBehaviour
     public int targetLatCheck(float LAT)
     {
         int retValue = 0;
-        // Each band is the nearest multiple of 5 within 25..45. Values that fall between the
-        // checks, such as 27.45 or 32.45, match no branch and return 0. Negative latitudes return
-        // 25.
-        if(LAT <= 27.4f)
+        // Each band is the nearest multiple of 5 within 25..45, a half such as 27.5 going up.
+        // The bands meet, so a value such as 27.45 or 32.45 falls in the lower one. Negative
+        // latitudes return 25.
+        if(LAT < 27.5f)
         {
             retValue = 25;
-        }else if(27.5f <= LAT && LAT <= 32.4f)
+        }else if(LAT < 32.5f)
         {
             retValue = 30;
-        }else if(32.5f <= LAT && LAT <= 37.4f)
+        }else if(LAT < 37.5f)
         {
             retValue = 35;
-        }else if(37.5f <= LAT && LAT <= 42.4f)
+        }else if(LAT < 42.5f)
         {
             retValue = 40;
         }else if(42.5f <= LAT)
