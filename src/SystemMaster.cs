@@ -40,6 +40,8 @@ public class SystemMaster : MonoBehaviour
             prefsArgs.Add("plani_planet_state", "on");
             prefsArgs.Add("plani_gio_state", "off");
         }
+        // English fixes the latitude at 35, also for the scripts that read the prefs.
+        if (appLang == "en") prefsArgs["plani_gio_lat"] = "35";
         Debug.Log("▼prefs " + JsonMapper.ToJson(prefsArgs));
 
         chkScreen();
