@@ -73,8 +73,8 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
-    public enum SystemLanguage { English, Japanese, Chinese, Korean, French, German, Spanish }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum SystemLanguage { English, Japanese, French }
 
     public static class Application
     {
@@ -94,7 +94,7 @@ namespace UnityEngine
         public static Rect safeArea { get => area ?? new Rect(0, 0, width, height); set => area = value; }
     }
 
-    public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+    public enum LocationServiceStatus { Stopped, Running, Failed }
 
     public struct LocationInfo
     {

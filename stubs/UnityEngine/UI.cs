@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T>> listeners = new List<UnityAction<T>>();
         public void AddListener(UnityAction<T> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T> call) => listeners.Remove(call);
         public void Invoke(T arg)
         {
             foreach (var call in listeners.ToArray()) call(arg);
