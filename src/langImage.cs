@@ -5,15 +5,10 @@ public class langImage : MonoBehaviour
 {
     private Sprite sp_ja;  //日本語の画像
 
-    void Awake()
-    {
-        if (sp_ja == null) sp_ja = GetComponent<Image>().sprite;
-    }
-
     public void switchImage(string LANGSTR)
     {
-        // The poster's Awake may call this before our own Awake.
-        if (sp_ja == null) Awake();
+        // The Japanese art is the sprite the scene gives; kept on the first call.
+        if (sp_ja == null) sp_ja = GetComponent<Image>().sprite;
 
         // The English art is the Japanese sprite's name plus "_E".
         if (LANGSTR == "en")

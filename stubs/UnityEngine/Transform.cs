@@ -62,7 +62,6 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles;
         public static Quaternion Euler(Vector3 e) => new Quaternion { eulerAngles = new Vector3(((e.x % 360f) + 360f) % 360f, ((e.y % 360f) + 360f) % 360f, ((e.z % 360f) + 360f) % 360f) };
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
     }
 
     public struct Vector3
