@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
@@ -221,50 +222,50 @@ public class planets : MonoBehaviour {
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 1].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 1].Substring(21,6)),
-							dec=float.Parse (lines [count + 1].Substring(44,6))
+							ra=float.Parse (lines [count + 1].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 1].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 2].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 2].Substring(21,6)),
-							dec=float.Parse (lines [count + 2].Substring(44,6))
+							ra=float.Parse (lines [count + 2].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 2].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 3].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 3].Substring(21,6)),
-							dec=float.Parse (lines [count + 3].Substring(44,6))
+							ra=float.Parse (lines [count + 3].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 3].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 4].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 4].Substring(21,6)),
-							dec=float.Parse (lines [count + 4].Substring(44,6))
+							ra=float.Parse (lines [count + 4].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 4].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 5].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 5].Substring(21,6)),
-							dec=float.Parse (lines [count + 5].Substring(44,6))
+							ra=float.Parse (lines [count + 5].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 5].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 6].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 6].Substring(21,6)),
-							dec=float.Parse (lines [count + 6].Substring(44,6))
+							ra=float.Parse (lines [count + 6].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 6].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					planetary_motion_dic [strDATE].Add (
 						lines [count + 7].Substring (0, 3),
 						new planet {
-							ra=float.Parse (lines [count + 7].Substring(21,6)),
-							dec=float.Parse (lines [count + 7].Substring(44,6))
+							ra=float.Parse (lines [count + 7].Substring(21,6), CultureInfo.InvariantCulture),
+							dec=float.Parse (lines [count + 7].Substring(44,6), CultureInfo.InvariantCulture)
 						}
 						);
 					// Skips the seven body lines just consumed, and the loop's own increment moves
