@@ -5,7 +5,7 @@ public class poster_close : MonoBehaviour
 {
   private bool rescale_flg;
 
-  System.DateTime date_stamp;
+  System.DateTime date_stamp = System.DateTime.Now;
 
   void Awake()
   {
@@ -65,7 +65,7 @@ public class poster_close : MonoBehaviour
   void OnApplicationPause(bool pauseStatus){
 
     // Records when the app was paused. If it was away for more than 30 minutes on resume, the
-    // posters are closed.
+    // posters are closed. Before any pause the stamp is the poster's opening.
     if (pauseStatus)
       date_stamp = System.DateTime.Now;
 
