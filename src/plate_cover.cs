@@ -523,9 +523,9 @@ public class plate_cover : MonoBehaviour
             {
                 case "ja":
                     cover_coll.sprite = Resources.Load<Sprite>("plate_cover_n" + LAT.ToString());
-                    // This sets the default label height for the band. The low-latitude branch
-                    // below may override it with 3.87, so this must come first.
-                    if(LAT == 25.0f || LAT == 30.0f || LAT == 35.0f)disp_latlong.localPosition = new Vector3(0f,3.52f,0f);
+                    // This sets the label height for the 35 to 45 bands. The low-latitude branch
+                    // below sets 3.87 when it changes to the low art, and 25 and 30 keep it.
+                    if(LAT == 35.0f)disp_latlong.localPosition = new Vector3(0f,3.52f,0f);
                     else if(LAT == 40.0f)disp_latlong.localPosition = new Vector3(0f,3.65f,0f);
                     else if(LAT == 45.0f)disp_latlong.localPosition = new Vector3(0f,3.90f,0f);
 
