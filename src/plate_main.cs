@@ -125,8 +125,9 @@ public class plate_main : MonoBehaviour {
 	/// </summary>
 	public void setRoll( float VALUE , bool CLOCKFLAG ){
 
-              	// Keeps the target within one turn. C# % keeps the sign, so -30 stays -30.
-              	float A = VALUE % 360;
+              	// Keeps the target within 0..360, as the plate's angle is. C# % keeps the sign, so
+              	// -30 is turned into 330.
+              	float A = (VALUE % 360 + 360) % 360;
         	Vector3 lPlateAngle = thisTrans.eulerAngles;
              float lPlateZ = lPlateAngle.z;
         	lPlateAngle.z = A;
