@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TouchScript.Gestures;
@@ -39,6 +40,14 @@ public class JobTests
         Assert.Equal("n35 e137", Place);
         Assert.Equal(0, LZ("starfield"), 3);
         Assert.NotNull(GameObject.Find("stepper"));
+
+        // A device whose locale writes decimals with a comma reads the table alike.
+        float mars = BodyZ(day, "MAR");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("") { NumberFormat = { NumberDecimalSeparator = ",", NumberGroupSeparator = "." } };
+        try { Start(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(mars, LZ("MAR"), 2);
     }
 
     [Fact]
@@ -332,6 +341,8 @@ public class JobTests
         Assert.Equal("35", Saved("plani_gio_lat"));
 
         Open("poster_use");
+        // The engine's resume call as the poster starts, before any pause.
+        Engine.Pause(false);
         Engine.Pause(true);
         Engine.Pause(false);
         Engine.Frame();
