@@ -90,8 +90,7 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1920, height = 1080;
-        static Rect? area;
-        public static Rect safeArea { get => area ?? new Rect(0, 0, width, height); set => area = value; }
+        public static Rect safeArea => new Rect(0, 0, width, height);
     }
 
     public enum LocationServiceStatus { Stopped, Running, Failed }
