@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 public class planets : MonoBehaviour {
@@ -41,11 +40,11 @@ public class planets : MonoBehaviour {
 		MER.transform.GetChild (0).gameObject.GetComponent<Renderer> ().sortingOrder=0;
 		
 		SystemMaster = GameObject.Find ("SystemMaster").GetComponent<SystemMaster>();
-		clockmaster hake = GameObject.Find ("clockdisp").GetComponent<clockmaster> ();
+		clockmaster clockmaster = GameObject.Find ("clockdisp").GetComponent<clockmaster> ();
 		// The clock range covers the whole first and last table days. Because of the 09:00
 		// rollover, times before 09:00 on the first day fall outside the table.
-		hake.Limit_future = new DateTime (planetary_motion_end.Year, planetary_motion_end.Month, planetary_motion_end.Day, 23, 59,59);
-		hake.Limit_past = new DateTime (planetary_motion_start.Year, planetary_motion_start.Month, planetary_motion_start.Day, 0,0,0);
+		clockmaster.Limit_future = new DateTime (planetary_motion_end.Year, planetary_motion_end.Month, planetary_motion_end.Day, 23, 59,59);
+		clockmaster.Limit_past = new DateTime (planetary_motion_start.Year, planetary_motion_start.Month, planetary_motion_start.Day, 0,0,0);
 
 		if (!SystemMaster.isMobile) {
 			GameObject.Find ("stepper").GetComponent<digit_stepper> ().chkStepper ("both");
@@ -112,31 +111,31 @@ public class planets : MonoBehaviour {
 
 		Dictionary<string, planet> M = planetary_motion_dic [DATEStr];
 		float RA;
-		float RAD;
+		float DEC;
 		RA = M ["SUN"].ra;
-		RAD = M ["SUN"].dec;
-		movePlanet (SUN, RA, RAD);
+		DEC = M ["SUN"].dec;
+		movePlanet (SUN, RA, DEC);
 		RA = M ["MOO"].ra;
-		RAD = M ["MOO"].dec;
-		movePlanet (MOO, RA, RAD);
+		DEC = M ["MOO"].dec;
+		movePlanet (MOO, RA, DEC);
 		RA = M ["MER"].ra;
-		RAD = M ["MER"].dec;
-		movePlanet (MER, RA, RAD);
+		DEC = M ["MER"].dec;
+		movePlanet (MER, RA, DEC);
 		RA = M ["VEN"].ra;
-		RAD = M ["VEN"].dec;
-		movePlanet (VEN, RA, RAD);
+		DEC = M ["VEN"].dec;
+		movePlanet (VEN, RA, DEC);
 		RA = M ["MAR"].ra;
-		RAD = M ["MAR"].dec;
-		movePlanet (MAR, RA, RAD);
+		DEC = M ["MAR"].dec;
+		movePlanet (MAR, RA, DEC);
 		RA = M ["JUP"].ra;
-		RAD = M ["JUP"].dec;
-		movePlanet (JUP, RA, RAD);
+		DEC = M ["JUP"].dec;
+		movePlanet (JUP, RA, DEC);
 		RA = M ["SAT"].ra;
-		RAD = M ["SAT"].dec;
-		movePlanet (SAT, RA, RAD);
+		DEC = M ["SAT"].dec;
+		movePlanet (SAT, RA, DEC);
 	}
 	
-	void movePlanet (GameObject PLANETOBJ,float RA,float RAD){
+	void movePlanet (GameObject PLANETOBJ,float RA,float DEC){
 		float Rise_Y = 5.26f;
 		GameObject MOVER = PLANETOBJ.transform.GetChild (0).gameObject ;
 
@@ -150,7 +149,7 @@ public class planets : MonoBehaviour {
 		De.z=temp_MOD_RA ;
 		// Declination maps linearly to the child's local Y: +90° gives 0, 0° gives 5.26, and -90°
 		// gives 10.52, so a larger Y means a body farther south.
-		Dlp.y=Rise_Y-Rise_Y*RAD/90;
+		Dlp.y=Rise_Y-Rise_Y*DEC/90;
 
 		MOVER.transform.localPosition=Dlp;
 		PLANETOBJ.transform.localRotation = Quaternion.Euler(De);
@@ -196,7 +195,6 @@ public class planets : MonoBehaviour {
 	
 	void loadPlanetaryData () {
 	
-		TextAsset datTxt=new TextAsset();
 		TextAsset load_src = Resources.Load("2018-28", typeof(TextAsset)) as TextAsset;
 		String[] lines = load_src.text.Split('\n');
 		int linesNum = lines.Length;

@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset(string text = "") { this.text = text; }
+        public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
 
@@ -117,5 +117,4 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Rendering { class NamespaceOnly { } }
 namespace UnityEngine.SceneManagement { class NamespaceOnly { } }
