@@ -122,7 +122,7 @@ public class starplate : MonoBehaviour
                 dispHN_canvasGr.alpha = 0;
         }
 
-        digit_star.GetComponent<digit_star>().starState();
+        digit_star.starState();
     }
 
     //場所の変更
@@ -229,30 +229,30 @@ public class starplate : MonoBehaviour
     public void RePlaceMarker(string STR)
     {
         //Triangle
-        var Trim1 = marker_time.transform.Find("Triangle").GetComponent<Transform>();
-        var Trim2 = marker_date.transform.Find("Triangle").GetComponent<Transform>();
-        var Square = marker_date.transform.Find("Square").GetComponent<Transform>();
+        var Triangle_time = marker_time.transform.Find("Triangle");
+        var Triangle_date = marker_date.transform.Find("Triangle");
+        var Square = marker_date.transform.Find("Square");
 
         // Any value other than "30" or "35" leaves marker positions and scales unchanged.
         switch (STR)
         {
             //当日
             case "30":
-                Trim1.localPosition = new Vector3(0f, 9.91f, 0f);
-                Trim2.localPosition = new Vector3(0f, 11.24f, 0f);
+                Triangle_time.localPosition = new Vector3(0f, 9.91f, 0f);
+                Triangle_date.localPosition = new Vector3(0f, 11.24f, 0f);
                 Square.localPosition = new Vector3(0f, 10.57f, 0f);
-                Trim1.localScale = new Vector3(0.277f, 0.277f, 0.277f);
-                Trim2.localScale = new Vector3(0.277f, 0.277f, 0.277f);
+                Triangle_time.localScale = new Vector3(0.277f, 0.277f, 0.277f);
+                Triangle_date.localScale = new Vector3(0.277f, 0.277f, 0.277f);
                 Square.localScale = new Vector3(0.277f, 0.277f, 0.277f);
                 break;
 
             //ボタン設定時
             case "35":
-                Trim1.localPosition = new Vector3(0f, 8.91f, 0f);
-                Trim2.localPosition = new Vector3(0f, 10.22f, 0f);
+                Triangle_time.localPosition = new Vector3(0f, 8.91f, 0f);
+                Triangle_date.localPosition = new Vector3(0f, 10.22f, 0f);
                 Square.localPosition = new Vector3(0f, 9.56f, 0f);
-                Trim1.localScale = new Vector3(0.25f, 0.25f, 0.25f);
-                Trim2.localScale = new Vector3(0.25f, 0.25f, 0.25f);
+                Triangle_time.localScale = new Vector3(0.25f, 0.25f, 0.25f);
+                Triangle_date.localScale = new Vector3(0.25f, 0.25f, 0.25f);
                 Square.localScale = new Vector3(0.25f, 0.25f, 0.25f);
                 break;
         }
@@ -314,7 +314,7 @@ public class starplate : MonoBehaviour
         if (MODE == "DAY")
         {
             // The date marker turns opposite to the plate, so the day angle is negated.
-            rollTime = -day_rollTime; ;
+            rollTime = -day_rollTime;
         }
         else if (MODE == "TIME")
         {
@@ -342,11 +342,11 @@ public class starplate : MonoBehaviour
         {
             case "ja":
                 //データの取得　ここで GIOサービスの復旧
-                GioService pp = SystemMaster.GetComponent<GioService>();
+                GioService GioService = SystemMaster.GetComponent<GioService>();
                 // The location is refreshed from the geo service only while it is running;
                 // otherwise the last location stays.
-                if (pp.isRunning)
-                    SystemMaster.upDateGioData(pp.latitude, pp.longitude);
+                if (GioService.isRunning)
+                    SystemMaster.upDateGioData(GioService.latitude, GioService.longitude);
                 break;
 
             case "en":
