@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using TouchScript.Gestures.TransformGestures;
 using TouchScript.Gestures;
 
@@ -206,14 +204,14 @@ public class plate_cover : MonoBehaviour
 		dispPos_dic.Add("long_do", long_do.transform.localPosition);
         // ENG
 		dispPos_dic.Add("lat_info_E", new Vector3(-1.0f, 0.82f, 0));
-		dispPos_dic.Add("lat_num2_E", new Vector3(nightTime_x, 0.44f, 0));
-		dispPos_dic.Add("lat_num1_E", new Vector3(nightTime_y, 0.44f, 0));
+		dispPos_dic.Add("lat_num2_E", new Vector3(-2.6f, 0.44f, 0));
+		dispPos_dic.Add("lat_num1_E", new Vector3(-2.1f, 0.44f, 0));
 		dispPos_dic.Add("long_info_E", new Vector3(2.25f, 0.82f, 0));
 		dispPos_dic.Add("long_num3_E", new Vector3(0.15f, 0.44f, 0));
 		dispPos_dic.Add("long_num2_E", new Vector3(0.65f, 0.44f, 0));
 		dispPos_dic.Add("long_num1_E", new Vector3(1.15f, 0.44f, 0));
 		dispPos_dic.Add("lat_do_E", new Vector3(-1.55f, 0.35f, 0));
-		dispPos_dic.Add("long_do_E", new Vector3(nightSky_y, 0.35f, 0));
+		dispPos_dic.Add("long_do_E", new Vector3(1.7f, 0.35f, 0));
 		
         // Script
         SystemMaster = GameObject.Find("SystemMaster").GetComponent<SystemMaster>();
@@ -517,7 +515,7 @@ public class plate_cover : MonoBehaviour
             SpriteRenderer cover_coll = GameObject.Find("cover_spr").GetComponent<SpriteRenderer>();
             SpriteRenderer scale_coll = GameObject.Find("scale_spr").GetComponent<SpriteRenderer>();
             SpriteRenderer star_coll = GameObject.Find("star_spr").GetComponent<SpriteRenderer>();
-            Transform disp_latlong = GameObject.Find("disp_latlong").GetComponent<Transform>();
+            Transform disp_latlong = GameObject.Find("disp_latlong").transform;
 
             switch(SystemMaster.appLang)
             {

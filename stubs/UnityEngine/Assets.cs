@@ -116,5 +116,3 @@ namespace UnityEngine
         public static LocationService location = new LocationService();
     }
 }
-
-namespace UnityEngine.SceneManagement { class NamespaceOnly { } }
