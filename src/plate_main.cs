@@ -214,30 +214,25 @@ public class plate_main : MonoBehaviour {
     		// low-latitude art and 35 to 45 use the standard art. Other strings leave the sprites
     		// as they are.
     		switch( LANGSTR ){
-			default:
-				switch( LANGSTR ){
-				case "ja":
-					switch (plate_cover.targetLatCheck (this.starplate.data_lat)) {
-						case 25:
-						case 30:
-							spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137_low");
-							spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale_low");
-							break;
-						case 35:
-						case 40:
-						case 45:
-							spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137");
-							spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale");
-							break;
-					}
-					break;
-				case "en":
-					spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137_E");
-					spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale_E");
-					break;
+			case "ja":
+				switch (plate_cover.targetLatCheck (this.starplate.data_lat)) {
+					case 25:
+					case 30:
+						spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137_low");
+						spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale_low");
+						break;
+					case 35:
+					case 40:
+					case 45:
+						spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137");
+						spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale");
+						break;
 				}
 				break;
-			
+			case "en":
+				spr_star.sprite = Resources.Load<Sprite> ("plate_main_star_137_E");
+				spr_scale.sprite = Resources.Load<Sprite> ("plate_main_scale_E");
+				break;
 		}
 	}
 

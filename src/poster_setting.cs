@@ -275,15 +275,15 @@ public class poster_setting : MonoBehaviour
 		// layout.
 		case "portlate":
 
-			panels.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (0, 120);
-			QR.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (90, -230);
-			set_QR_info.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (-260, 0);
+			panels.GetComponent<RectTransform>().localPosition = new Vector2 (0, 120);
+			QR.GetComponent<RectTransform>().localPosition = new Vector2 (90, -230);
+			set_QR_info.GetComponent<RectTransform>().localPosition = new Vector2 (-260, 0);
 
 			break;
 		case "landscape":
-			panels.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (-130, -57);
-			QR.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (330, -50);
-			set_QR_info.gameObject.GetComponent<RectTransform>().localPosition = new Vector2 (0, 210);
+			panels.GetComponent<RectTransform>().localPosition = new Vector2 (-130, -57);
+			QR.GetComponent<RectTransform>().localPosition = new Vector2 (330, -50);
+			set_QR_info.GetComponent<RectTransform>().localPosition = new Vector2 (0, 210);
 
 			break;
 		}
@@ -320,18 +320,13 @@ public class poster_setting : MonoBehaviour
 
 
 		switch( LANGSTR ){
-			default:
-				switch( LANGSTR ){
-				case "ja":
-					QR.gameObject.GetComponent<CanvasGroup> ().alpha = 1;
+			case "ja":
+				QR.GetComponent<CanvasGroup> ().alpha = 1;
 
-					break;
-				case "en":
-					QR.gameObject.GetComponent<CanvasGroup> ().alpha = 0;
-					break;
-				}
 				break;
-
+			case "en":
+				QR.GetComponent<CanvasGroup> ().alpha = 0;
+				break;
 		}
 
 		// English forces latitude 35 and locks the latitude picker. It returns early, so the
