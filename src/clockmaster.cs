@@ -256,7 +256,7 @@ public class clockmaster : MonoBehaviour
             bk.sizeDelta = new Vector2( 750.0f, 185.0f );
 
             RectTransform rt = this.GetComponent<RectTransform>();
-            rt.localScale = (Vector2)new Vector2(0.215f, 0.215f);
+            rt.localScale = new Vector2(0.215f, 0.215f);
             
 
         }
