@@ -109,30 +109,14 @@ public class planets : MonoBehaviour {
 		// already stored as drawn.
 		planetary_day = DATEStr;
 
-		Dictionary<string, planet> M = planetary_motion_dic [DATEStr];
-		float RA;
-		float DEC;
-		RA = M ["SUN"].ra;
-		DEC = M ["SUN"].dec;
-		movePlanet (SUN, RA, DEC);
-		RA = M ["MOO"].ra;
-		DEC = M ["MOO"].dec;
-		movePlanet (MOO, RA, DEC);
-		RA = M ["MER"].ra;
-		DEC = M ["MER"].dec;
-		movePlanet (MER, RA, DEC);
-		RA = M ["VEN"].ra;
-		DEC = M ["VEN"].dec;
-		movePlanet (VEN, RA, DEC);
-		RA = M ["MAR"].ra;
-		DEC = M ["MAR"].dec;
-		movePlanet (MAR, RA, DEC);
-		RA = M ["JUP"].ra;
-		DEC = M ["JUP"].dec;
-		movePlanet (JUP, RA, DEC);
-		RA = M ["SAT"].ra;
-		DEC = M ["SAT"].dec;
-		movePlanet (SAT, RA, DEC);
+		Dictionary<string, planet> day_planets = planetary_motion_dic [DATEStr];
+		movePlanet (SUN, day_planets ["SUN"].ra, day_planets ["SUN"].dec);
+		movePlanet (MOO, day_planets ["MOO"].ra, day_planets ["MOO"].dec);
+		movePlanet (MER, day_planets ["MER"].ra, day_planets ["MER"].dec);
+		movePlanet (VEN, day_planets ["VEN"].ra, day_planets ["VEN"].dec);
+		movePlanet (MAR, day_planets ["MAR"].ra, day_planets ["MAR"].dec);
+		movePlanet (JUP, day_planets ["JUP"].ra, day_planets ["JUP"].dec);
+		movePlanet (SAT, day_planets ["SAT"].ra, day_planets ["SAT"].dec);
 	}
 	
 	void movePlanet (GameObject PLANETOBJ,float RA,float DEC){
@@ -144,9 +128,7 @@ public class planets : MonoBehaviour {
 
 		// Right ascension in degrees becomes a Z rotation of 90 - RA. For example, RA 30 gives 60
 		// and RA 180 gives -90, so increasing RA turns the body the opposite way from Z.
-		float temp_MOD_RA = (-RA + 90);
-
-		De.z=temp_MOD_RA ;
+		De.z = -RA + 90;
 		// Declination maps linearly to the child's local Y: +90° gives 0, 0° gives 5.26, and -90°
 		// gives 10.52, so a larger Y means a body farther south.
 		Dlp.y=Rise_Y-Rise_Y*DEC/90;
