@@ -109,8 +109,7 @@ public class plate_main : MonoBehaviour {
 		if (!SystemMaster.isMobile) {
 			// The rotation delta is divided by rollStep_time (0.25), so a 1 degree turn becomes 4
 			// for rollTime. Nothing is sent when SystemMaster.isMobile is set.
-			float B = VALUE / rollStep_time ;
-			clockdisp.rollTime (B);
+			clockdisp.rollTime (VALUE / rollStep_time);
 		}
 	}
 
@@ -127,16 +126,16 @@ public class plate_main : MonoBehaviour {
 
               	// Keeps the target within 0..360, as the plate's angle is. C# % keeps the sign, so
               	// -30 is turned into 330.
-              	float A = (VALUE % 360 + 360) % 360;
+              	float lTargetZ = (VALUE % 360 + 360) % 360;
         	Vector3 lPlateAngle = thisTrans.eulerAngles;
              float lPlateZ = lPlateAngle.z;
-        	lPlateAngle.z = A;
+        	lPlateAngle.z = lTargetZ;
 
              int self_step;
-             if (A > lPlateZ) {
-            	  self_step = (int)(A - lPlateZ);
+             if (lTargetZ > lPlateZ) {
+            	  self_step = (int)(lTargetZ - lPlateZ);
              }else {
-                 self_step = (int)(lPlateZ - A);
+                 self_step = (int)(lPlateZ - lTargetZ);
              }
             // Takes the shorter way round, e.g. 10 to 350 is 340 degrees, counted as 20.
             if (self_step > 180) {
@@ -192,9 +191,8 @@ public class plate_main : MonoBehaviour {
 	/// rounds to 140 and sets the starfield z to 3.
 	/// </summary>
 	public void changLong(float VALUE){
-                float A = (int)System.Math.Round(VALUE, System.MidpointRounding.AwayFromZero) - deflong;
                 Vector3 R = starfieldTrans.localEulerAngles;
-                R.z = A;
+                R.z = (int)System.Math.Round(VALUE, System.MidpointRounding.AwayFromZero) - deflong;
                 starfieldTrans.localEulerAngles = R;
         }
 
