@@ -357,8 +357,6 @@ public class plate_cover : MonoBehaviour
     {
         // 移動限界値を調整
         Vector2 limitPoint = SystemMaster.screenLimitRateSize;
-        float coverlimit_x = limitPoint.x;
-        float coverlimit_y = limitPoint.y;
 
         // スケールによって調整
         float scaling = (thisTrans.localScale.x / scale_def) - 1;
@@ -512,15 +510,15 @@ public class plate_cover : MonoBehaviour
         // ------ cover更新 ------ //
         if (cover_Lat != LAT)
         {
-            SpriteRenderer cover_coll = GameObject.Find("cover_spr").GetComponent<SpriteRenderer>();
-            SpriteRenderer scale_coll = GameObject.Find("scale_spr").GetComponent<SpriteRenderer>();
-            SpriteRenderer star_coll = GameObject.Find("star_spr").GetComponent<SpriteRenderer>();
+            SpriteRenderer spr_cover = GameObject.Find("cover_spr").GetComponent<SpriteRenderer>();
+            SpriteRenderer spr_scale = GameObject.Find("scale_spr").GetComponent<SpriteRenderer>();
+            SpriteRenderer spr_star = GameObject.Find("star_spr").GetComponent<SpriteRenderer>();
             Transform disp_latlong = GameObject.Find("disp_latlong").transform;
 
             switch(SystemMaster.appLang)
             {
                 case "ja":
-                    cover_coll.sprite = Resources.Load<Sprite>("plate_cover_n" + LAT.ToString());
+                    spr_cover.sprite = Resources.Load<Sprite>("plate_cover_n" + LAT.ToString());
                     // This sets the label height for the 35 to 45 bands. The low-latitude branch
                     // below sets 3.87 when it changes to the low art, and 25 and 30 keep it.
                     if(LAT == 35.0f)disp_latlong.localPosition = new Vector3(0f,3.52f,0f);
@@ -534,8 +532,8 @@ public class plate_cover : MonoBehaviour
                         if(scale_def == scale_lowlat)break;
                         disp_latlong.localPosition = new Vector3(0f,3.87f,0f);
                         disp_latlong.localScale = new Vector3(1.10f,1.10f,1.10f);
-                        star_coll.sprite = Resources.Load<Sprite>("plate_main_star_137_low");
-                        scale_coll.sprite = Resources.Load<Sprite>("plate_main_scale_low");
+                        spr_star.sprite = Resources.Load<Sprite>("plate_main_star_137_low");
+                        spr_scale.sprite = Resources.Load<Sprite>("plate_main_scale_low");
                         starplate.RePlaceMarker("30");
                         scale_def = scale_lowlat;
                         // Rescales the cover in proportion so the zoom level is kept across the
@@ -549,8 +547,8 @@ public class plate_cover : MonoBehaviour
                         // 既に更新されていたら何もしない
                         if(scale_def == scale_normallat)break;
                         disp_latlong.localScale = new Vector3(1.00f,1.00f,1.00f);
-                        star_coll.sprite = Resources.Load<Sprite>("plate_main_star_137");
-                        scale_coll.sprite = Resources.Load<Sprite>("plate_main_scale");
+                        spr_star.sprite = Resources.Load<Sprite>("plate_main_star_137");
+                        spr_scale.sprite = Resources.Load<Sprite>("plate_main_scale");
                         starplate.RePlaceMarker("35");
                         scale_def = scale_normallat;
                         thisTrans.localScale = thisTrans.localScale * (scale_normallat / scale_lowlat);
@@ -559,12 +557,12 @@ public class plate_cover : MonoBehaviour
                     break;
 
                 case "en":
-                    cover_coll.sprite = Resources.Load<Sprite>("plate_cover_n35_E");
+                    spr_cover.sprite = Resources.Load<Sprite>("plate_cover_n35_E");
                     
                     disp_latlong.localPosition = new Vector3(0f,3.52f,0f);
                     disp_latlong.localScale = new Vector3(1.00f,1.00f,1.00f);
-                    star_coll.sprite = Resources.Load<Sprite>("plate_main_star_137");
-                    scale_coll.sprite = Resources.Load<Sprite>("plate_main_scale");
+                    spr_star.sprite = Resources.Load<Sprite>("plate_main_star_137");
+                    spr_scale.sprite = Resources.Load<Sprite>("plate_main_scale");
                     starplate.RePlaceMarker("35");
                     // English always uses the 35° art and scale. The cover is rescaled only if the
                     // low-latitude scale was active, which avoids shrinking it twice.
@@ -680,16 +678,16 @@ public class plate_cover : MonoBehaviour
         // 電光色チェック
         colorCheck();
 
-        SpriteRenderer cover_coll = GameObject.Find("cover_spr").GetComponent<SpriteRenderer>();
+        SpriteRenderer spr_cover = GameObject.Find("cover_spr").GetComponent<SpriteRenderer>();
 
         switch(LANGSTR)
         {
             case "ja":
-				cover_coll.sprite = Resources.Load<Sprite>("plate_cover_n" + cover_Lat.ToString());
+				spr_cover.sprite = Resources.Load<Sprite>("plate_cover_n" + cover_Lat.ToString());
 			break;
 
             case "en":
-				cover_coll.sprite = Resources.Load<Sprite>("plate_cover_n35_E");
+				spr_cover.sprite = Resources.Load<Sprite>("plate_cover_n35_E");
 			break;
         }
     }
