@@ -159,25 +159,25 @@ public class poster_setting : MonoBehaviour
 
 	public void changeSwitchProper(){
 
-		string BOOL = "";
+		string STATE = "";
 
 		if (Switch_proper.IsOn) {
-			BOOL = "on";
+			STATE = "on";
 		} else {
-			BOOL = "off";
+			STATE = "off";
 		}
 
-		SystemMaster.changeProper (BOOL);
+		SystemMaster.changeProper (STATE);
 	}
 
 	public void changeSwitchLocate(){
 
-		string BOOL = "";
+		string STATE = "";
 
 		// Auto location locks the manual pickers. Turning it off unlocks them, but latitude stays
 		// locked in English.
 		if (Switch_location.IsOn) {
-			BOOL = "on";
+			STATE = "on";
 			select_LAT_obj.GetComponent<CanvasGroup> ().alpha = .5f;
 			select_LAT_obj.GetComponent<CanvasGroup> ().interactable = false;
 
@@ -185,7 +185,7 @@ public class poster_setting : MonoBehaviour
 			select_LONG_obj.GetComponent<CanvasGroup> ().interactable = false;
 			select_LONG_obj.GetComponent<CanvasGroup> ().blocksRaycasts = false;
 		} else {
-			BOOL = "off";
+			STATE = "off";
 			if( SystemMaster.appLang != "en"){
 			select_LAT_obj.GetComponent<CanvasGroup> ().alpha = 1;
 			select_LAT_obj.GetComponent<CanvasGroup> ().interactable = true;
@@ -202,7 +202,7 @@ public class poster_setting : MonoBehaviour
 
 		// Sends the current manual latitude and longitude along with the state, so they are used
 		// when auto location is off.
-		SystemMaster.changeGioService (BOOL, inLat , inLon);
+		SystemMaster.changeGioService (STATE, inLat , inLon);
 	}
 
 
@@ -246,11 +246,11 @@ public class poster_setting : MonoBehaviour
     public void ChangeCSLLONG( ) {
 
         CSL_ListItem item = (CSL_ListItem) CSL_LONG_List.GetFocusingBox();
-        int itemIndex = item.Content;
+        int itemLong = item.Content;
 
-        Debug.Log("CSL Moved : " + itemIndex.ToString () + " " + item.ContentID.ToString ());
+        Debug.Log("CSL Moved : " + itemLong.ToString () + " " + item.ContentID.ToString ());
         // The focused item's Content is used as the longitude, not its list ID.
-        inLon = itemIndex;
+        inLon = itemLong;
 
         manualSet();
 
