@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static App;
 
-// The rules under the jobs, each at its edges.
+// The rules the app's features rest on, each at its edges.
 public class RuleTests
 {
     [Fact]

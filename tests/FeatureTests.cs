@@ -11,8 +11,8 @@ using UnityEngine.UI;
 using Xunit;
 using static App;
 
-// One test for each job of PLAN.md, driven through the scene as the start loads it.
-public class JobTests
+// One test for each thing the app does, driven through the scene as the start loads it.
+public class FeatureTests
 {
     static readonly DateTime Noon = new DateTime(2027, 1, 15, 12, 0, 0);
 
